@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class FollowCam1 : MonoBehaviour
+{
+    public Transform target;
+    public Vector3 offset;
+
+    void LateUpdate()
+    {
+        transform.position = target.position + offset;
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using GooglePlayGames;
+
+public static class GooglePlayService
+{
+    // Unlocks the achievement at once.
+    public static void Add50CrystalsAchievement(string id)
+    {
+        Social.ReportProgress(id, 100f, (bool success) => { });
+    }
+
+    // Adds steps to an incremental achievement.
+    public static void AddCrystalsAchievement(int steps, string id)
+    {
+        PlayGamesPlatform.Instance.IncrementAchievement(id, steps, (bool success) => { });
+    }
+}

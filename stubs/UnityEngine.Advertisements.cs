@@ -1,0 +1,27 @@
+// Stand-in for Unity Ads (UnityEngine.Advertisements), an ad service: every placement is ready, and a shown ad
+// is only logged and reported as watched to the end.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback;
+    }
+
+    public static class Advertisement
+    {
+        public static bool IsReady(string placementId)
+        {
+            return true;
+        }
+
+        public static void Show(string placementId, ShowOptions options)
+        {
+            Debug.Log("Advertisement: " + placementId);
+            options.resultCallback(ShowResult.Finished);
+        }
+    }
+}
