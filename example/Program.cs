@@ -64,14 +64,14 @@ public static class Program
     }
 
     // A new launch: the scene anew and its first frame; PlayerPrefs stay.
-    static void Launch()
+    public static void Launch()
     {
         Engine.Reset();
         GameScene.Build();
         Engine.Frame();
     }
 
-    static void Frames(int count)
+    public static void Frames(int count)
     {
         for (int i = 0; i < count; i++)
         {

@@ -57,11 +57,6 @@ namespace UnityEngine
             }
             return current + toTarget * (maxDistanceDelta / distance);
         }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")";
-        }
     }
 
     public struct Quaternion

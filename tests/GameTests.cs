@@ -30,18 +30,8 @@ public class GameTests
 
     static void Launch()
     {
-        Engine.Reset();
         UnityEngine.Random.InitState(1);
-        GameScene.Build();
-        Engine.Frame();
-    }
-
-    static void Frames(int count)
-    {
-        for (int i = 0; i < count; i++)
-        {
-            Engine.Frame();
-        }
+        Program.Launch();
     }
 
     static void Click(string name)
@@ -163,7 +153,7 @@ public class GameTests
         Assert.False(game.gameStarted);
         Assert.Equal(11, PlayerPrefs.GetInt("CrystalScore"));
         Assert.Equal("11", TextOf("Crystals"));
-        Frames(20);
+        Program.Frames(20);
         Assert.Single(log.ToString().Split('\n'), line => line.Trim() == "AppLovin: interstitial shown");
     }
 
@@ -210,14 +200,14 @@ public class GameTests
         Assert.False(shop.ArrowLeft.activeSelf);
 
         Click("ArrowRight");
-        Frames(60);
+        Program.Frames(60);
         Assert.Equal(2, shop.currentBall);
         Assert.Equal(-1000f, shop.itemholder.transform.localPosition.x);
         Assert.Equal(-75.6f, shop.allBallsParent.transform.position.x, 3);
         Assert.True(shop.ArrowLeft.activeSelf);
 
         Drag(-200f, 0f, () => { });
-        Frames(60);
+        Program.Frames(60);
         Assert.Equal(3, shop.currentBall);
         Assert.Equal(-2000f, shop.itemholder.transform.localPosition.x);
         Assert.False(shop.ArrowRight.activeSelf);
@@ -231,9 +221,10 @@ public class GameTests
         Click("GooglePlay");
         Click("Shop");
         Click("ArrowRight");
-        Frames(60);
+        Program.Frames(60);
         Click("Buy2");
         Assert.Equal(70, PlayerPrefs.GetInt("CrystalScore"));
+        Assert.Equal("70", TextOf("ShopCrystals"));
         Assert.Equal("Select", TextOf("Buy2Price"));
         Assert.Contains("Analytics: Ball bought: FireBall", log.ToString());
         Assert.Contains("Achievement ACHIEVEMENT_UNLOCK_THE_FIREBALL_ID: 100%", log.ToString());
@@ -242,7 +233,7 @@ public class GameTests
         Assert.Equal(70, PlayerPrefs.GetInt("CrystalScore"));
 
         Click("ArrowRight");
-        Frames(60);
+        Program.Frames(60);
         Click("Buy3");
         Assert.Equal(70, PlayerPrefs.GetInt("CrystalScore"));
         Assert.Equal("100", TextOf("Buy3Price"));
@@ -260,7 +251,7 @@ public class GameTests
         BallShop shop = Shop;
         Click("Shop");
         Click("ArrowRight");
-        Frames(60);
+        Program.Frames(60);
         Click("Back");
         Assert.Equal("Please choose a purchased Ball", TextOf("Message"));
         Assert.True(shop.inShop);
@@ -289,7 +280,7 @@ public class GameTests
         Launch();
         Click("Shop");
         Click("ArrowRight");
-        Frames(60);
+        Program.Frames(60);
         Click("Buy2");
         Click("Select");
 
@@ -300,7 +291,7 @@ public class GameTests
         Assert.Equal(0f, ball.transform.position.x, 3);
         Assert.Equal(-1000f, Shop.itemholder.transform.localPosition.x);
         Click("Start");
-        Frames(5);
+        Program.Frames(5);
         Assert.True(ball.transform.position.z > 0.1f && ball.transform.position.y > 0f);
     }
 
