@@ -128,11 +128,12 @@ namespace UnityEngine
             BoxCollider own = body.GetComponent<BoxCollider>();
             if (own != null && !own.isTrigger && step.y < 0f)
             {
-                float bottom = own.Min.y;
+                Vector3 low = own.Min, high = own.Max;
+                float bottom = low.y;
                 foreach (BoxCollider ground in boxes.Where(g => !g.isTrigger && bodies[g] != body))
                 {
                     Vector3 min = ground.Min, max = ground.Max;
-                    bool under = min.x < own.Max.x && own.Min.x < max.x && min.z < own.Max.z && own.Min.z < max.z;
+                    bool under = min.x < high.x && low.x < max.x && min.z < high.z && low.z < max.z;
                     if (under && max.y <= bottom + 0.001f && max.y > bottom + step.y)
                     {
                         step.y = max.y - bottom;
