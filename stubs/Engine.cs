@@ -31,6 +31,7 @@ namespace UnityEngine
         // A new launch: the scene, time, coroutines and input are gone; PlayerPrefs stay.
         public static void Reset()
         {
+            roots.ForEach(Kill);
             roots.Clear();
             routines.Clear();
             doomed.Clear();
