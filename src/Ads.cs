@@ -14,12 +14,12 @@ public class Ads : MonoBehaviour
 
     public void ShowRewardedAd()
     {
-        // Play is paused and the start button hidden while the video runs; only the Finished
-        // branch of HandleShowResult shows the button again.
-        gameManager.gameStarted = false;
-        gameManager.startGameBtn.gameObject.SetActive(false);
+        // Only a video that is ready pauses play and hides the start button; HandleShowResult
+        // shows the button again whatever the result.
         if (Advertisement.IsReady("rewardedVideo"))
         {
+            gameManager.gameStarted = false;
+            gameManager.startGameBtn.gameObject.SetActive(false);
             var options = new ShowOptions { resultCallback = HandleShowResult };
             Advertisement.Show("rewardedVideo", options);
         }
@@ -48,9 +48,11 @@ public class Ads : MonoBehaviour
                 break;
             case ShowResult.Skipped:
                 Debug.Log("The ad was skipped before reaching the end.");
+                gameManager.startGameBtn.gameObject.SetActive(true);
                 break;
             case ShowResult.Failed:
                 Debug.LogError("The ad failed to be shown.");
+                gameManager.startGameBtn.gameObject.SetActive(true);
                 break;
         }
     }

@@ -197,12 +197,12 @@ public class BallShop : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if (swipeControls.SwipeRight && allowSwipe)
+        if (swipeControls.SwipeRight && allowSwipe && inShop)
         {
             CheckForSwipeLeft();
         }
 
-        if (swipeControls.SwipeLeft && allowSwipe)
+        if (swipeControls.SwipeLeft && allowSwipe && inShop)
         {
             CheckForSwipeRight();
         }

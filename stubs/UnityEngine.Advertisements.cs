@@ -1,5 +1,5 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements), an ad service: every placement is ready, and a shown ad
-// is only logged and reported as watched to the end.
+// Stand-in for Unity Ads (UnityEngine.Advertisements), an ad service: a shown ad is only logged. Every placement
+// is ready and every ad is watched to the end, unless a test sets Ready or Result.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -13,15 +13,18 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
+        public static bool Ready = true;
+        public static ShowResult Result = ShowResult.Finished;
+
         public static bool IsReady(string placementId)
         {
-            return true;
+            return Ready;
         }
 
         public static void Show(string placementId, ShowOptions options)
         {
             Debug.Log("Advertisement: " + placementId);
-            options.resultCallback(ShowResult.Finished);
+            options.resultCallback(Result);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using GooglePlayGames;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -21,6 +22,8 @@ public class GameTests
         Environment.SetEnvironmentVariable("PLAYERPREFS", PrefsFile);
         PlayerPrefs.DeleteAll();
         PlayGamesPlatform.Instance.SignOut();
+        Advertisement.Ready = true;
+        Advertisement.Result = ShowResult.Finished;
         Console.SetOut(log);
     }
 
@@ -195,6 +198,11 @@ public class GameTests
     {
         Launch();
         BallShop shop = Shop;
+        Drag(-200f, 0f, () => { });
+        Program.Frames(60);
+        Assert.Equal(1, shop.currentBall);
+        Assert.Equal(0f, shop.allBallsParent.transform.position.x);
+
         Click("Shop");
         Assert.All(Enumerable.Range(0, 3), i => Assert.True(shop.allBallsParent.transform.GetChild(i).gameObject.activeSelf));
         Assert.False(shop.ArrowLeft.activeSelf);
@@ -351,6 +359,17 @@ public class GameTests
         Assert.NotNull(GameObject.Find("CompleteMessage"));
         Assert.Null(GameObject.Find("VideoReward"));
         Assert.NotNull(GameObject.Find("Start"));
+
+        // A video that is not ready, is skipped or fails gives nothing and leaves Start to press.
+        foreach (var (ready, result) in new[] { (false, ShowResult.Finished), (true, ShowResult.Skipped), (true, ShowResult.Failed) })
+        {
+            Advertisement.Ready = ready;
+            Advertisement.Result = result;
+            Launch();
+            Click("VideoReward");
+            Assert.Equal(55, PlayerPrefs.GetInt("CrystalScore"));
+            Assert.NotNull(GameObject.Find("Start"));
+        }
     }
 
     [Fact]
