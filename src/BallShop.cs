@@ -406,7 +406,7 @@ public class BallShop : MonoBehaviour
 
             if (ballList[currentBall - 1].ballName == "FireBall")
             {
-                GooglePlayService.Add50CrystalsAchievement(GPGSIds.achievement_unlock_the_fireball);
+                GooglePlayService.UnlockAchievement(GPGSIds.achievement_unlock_the_fireball);
 
             }
             
@@ -416,7 +416,7 @@ public class BallShop : MonoBehaviour
 
             }
             // Every purchase adds 20 progress toward the unlock-all achievement.
-            GooglePlayService.AddCrystalsAchievement(20, GPGSIds.achievement_unlock_all);
+            GooglePlayService.IncrementAchievement(20, GPGSIds.achievement_unlock_all);
 
             PlayerPrefs.SetInt(ballList[currentBall - 1].ballID.ToString(), 1);
 

@@ -212,7 +212,7 @@ public class CharController : MonoBehaviour
             {
                 FindObjectOfType<AudioManager>().Play("Trap");
             }
-            GooglePlayService.AddCrystalsAchievement(1, GPGSIds.achievement_die_through_trap);
+            GooglePlayService.IncrementAchievement(1, GPGSIds.achievement_die_through_trap);
             Animator trapAnim = other.GetComponent<Animator>();
             trapAnim.SetTrigger("TrapTrigger");
             // A trap only starts the countdown; Update removes the object once distructionDelay

@@ -4,13 +4,13 @@ using GooglePlayGames;
 public static class GooglePlayService
 {
     // Unlocks the achievement at once.
-    public static void Add50CrystalsAchievement(string id)
+    public static void UnlockAchievement(string id)
     {
         Social.ReportProgress(id, 100f, (bool success) => { });
     }
 
     // Adds steps to an incremental achievement.
-    public static void AddCrystalsAchievement(int steps, string id)
+    public static void IncrementAchievement(int steps, string id)
     {
         PlayGamesPlatform.Instance.IncrementAchievement(id, steps, (bool success) => { });
     }
