@@ -539,13 +539,11 @@ public class BallShop : MonoBehaviour
         Transform parent = allBallsParent.transform.GetChild(currentBall - 1);
 
         //link "first Child" to character Controller
-        Transform transformOne = parent.GetChild(0).transform;
-        character.rayStart = transformOne;
+        character.rayStart = parent.GetChild(0);
 
 
         //link "secont child" to character Controller
-        Transform transformTwo = parent.GetChild(1).transform;
-        character.contactPoint = transformTwo;
+        character.contactPoint = parent.GetChild(1);
 
         //link "current Ball CharController" with end gameController
         gameManager.character = parent.gameObject.
