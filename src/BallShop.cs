@@ -333,16 +333,14 @@ public class BallShop : MonoBehaviour
             allowSwipeLeft = false;
         }
 
-        // This local variable hides the saved-ball field of the same name; here it holds only the
-        // highest ball number.
-        int lastBall = ballList.Count;
+        int highestBall = ballList.Count;
 
-        if (currentBall != lastBall)
+        if (currentBall != highestBall)
         {
             ArrowRight.SetActive(true);
             allowSwipeRight = true;
         }
-        if (currentBall == lastBall)
+        if (currentBall == highestBall)
         {
             ArrowRight.SetActive(false);
             allowSwipeRight = false;
