@@ -236,12 +236,12 @@ public class CharController : MonoBehaviour
     /// After fallDelay, 0.6 s, the trigger's parent Rigidbody stops being kinematic, so physics
     /// drops that road part.
     /// </summary>
-    IEnumerator FallDown(GameObject other1)
+    IEnumerator FallDown(GameObject roadTrigger)
     {
         //wait x seconds
         yield return new WaitForSeconds(fallDelay);
         //reset fallparent
-        other1.transform.parent.GetComponent<Rigidbody>().isKinematic = false;
+        roadTrigger.transform.parent.GetComponent<Rigidbody>().isKinematic = false;
     }
 
     bool IsGrounded()
