@@ -5,10 +5,10 @@ namespace GooglePlayGames.BasicApi
     /// </summary>
     public enum LeaderboardStart
     {
-        /// <summary>
-        /// PlayerCentered returns scores around the player's own rank.
-        /// </summary>
         TopScores = 1,
+        /// <summary>
+        /// Scores around the player's own rank
+        /// </summary>
         PlayerCentered = 2
     }
 }
